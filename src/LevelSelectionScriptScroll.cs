@@ -1,0 +1,39 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+public class LevelSelectionScriptScroll : MonoBehaviour 
+{ 
+	// Use this for initialization
+	void Start () 
+	{
+		Time.timeScale=1.0f;
+		// val is read but never used here, because this screen shows no locks.
+		int val = PlayerPrefs.GetInt("totalLevels",1);
+    } 
+	
+	public void LevelButtonClicked(int level)
+	{
+
+        GameObject.Find("buttonclick").GetComponent<AudioSource>().Play();
+		// The button index is stored as a level number that starts at 1.
+		PlayerPrefs.SetInt("CurrentLevel",(level+1));
+        GameObject.Find("Loading").GetComponent<Image>().enabled = true;
+
+
+		Application.LoadLevel("Environment Selection");
+
+
+	}
+
+	// Update is called once per frame
+	void Update () 
+	{
+	
+	}
+
+	public void BackButtonClicked()
+	{
+        GameObject.Find("buttonclick").GetComponent<AudioSource>().Play();
+		Application.LoadLevel("MainMenu");
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using SWS;
+public class PassengerEndPosition : MonoBehaviour 
+{
+
+	public GameObject cha;
+	// Use this for initialization
+	void Start () 
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	
+	}
+
+	void OnTriggerEnter(Collider other)
+	{
+		if(other.GetComponent<Collider>().tag.Equals("passengers"))
+		{
+			ParkingPositionScript.PassengerCount++;
+			other.gameObject.SetActive(false);
+			cha.SetActive(true);
+		}
+	}
+}
