@@ -17,7 +17,7 @@ public class MainMenuAnimationScript : MonoBehaviour
 	}
 	void playAnimation()
 	{
-		// HideAll is empty, so images shown earlier are not turned off.
+		// HideAll turns off the image shown before.
 		HideAll();
 		if(currentImg==1)
 		{
@@ -46,6 +46,10 @@ public class MainMenuAnimationScript : MonoBehaviour
 
 	void HideAll()
 	{
+		img1.SetActive(false);
+		img2.SetActive(false);
+		img3.SetActive(false);
+		img4.SetActive(false);
 	}
 	
 	// Update is called once per frame
