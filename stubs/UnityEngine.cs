@@ -369,13 +369,14 @@ namespace UnityEngine.SceneManagement
 
 		public static void LoadScene(string sceneName)
 		{
-			if (Array.IndexOf(scenes, sceneName) < 0)
+			int index = Array.IndexOf(scenes, sceneName);
+			if (index < 0)
 			{
 				Debug.Log("Scene '" + sceneName + "' is not in the build settings");
 			}
 			else
 			{
-				LoadScene(Array.IndexOf(scenes, sceneName));
+				pending = index;
 			}
 		}
 
