@@ -37,7 +37,7 @@ public class GameplayScript : MonoBehaviour
 	private int currentBus=1;	
 	void Awake()
 	{
-		GameObject go = (GameObject)Instantiate(Resources.Load("conceptBusEnv 1", typeof(GameObject)));
+		Instantiate(Resources.Load("conceptBusEnv 1", typeof(GameObject)));
 
 		Debug.Log(FindObjectOfType<VehicleManager>().defaultVehicle);
 	}

@@ -148,7 +148,7 @@ public class ParkingPositionScript : MonoBehaviour
 
 			// Expects a child named "Characters" with at least three passengers, each with
 			// splineMove and an Animator.
-			GameObject ch=(GameObject)transform.FindChild("Characters").gameObject;
+			GameObject ch=transform.FindChild("Characters").gameObject;
 
 		print ("vv");
 	    ch.transform.GetChild(0).GetComponent<splineMove>().enabled=true;
