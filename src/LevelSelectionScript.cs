@@ -8,7 +8,7 @@ public class LevelSelectionScript : MonoBehaviour
 	void Start () 
 	{
 		Time.timeScale=1.0f;
-		int val = PlayerPrefs.GetInt("totalLevels",1);
+		int totalLevels = PlayerPrefs.GetInt("totalLevels",1);
 		// This loop assumes at least 10 lock entries, while the unlock loop below is limited by
 		// locks.Length.
 		for(int i=0; i<10; i++)
@@ -17,7 +17,7 @@ public class LevelSelectionScript : MonoBehaviour
 		}
 		// totalLevels counts unlocked levels, so with a value of 3 the locks at 0, 1 and 2 are
 		// cleared.
-		for(int j=0; j<val && j<locks.Length; j++)
+		for(int j=0; j<totalLevels && j<locks.Length; j++)
 		{
 			locks[j].SetActive(false);
 		}

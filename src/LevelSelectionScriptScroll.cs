@@ -7,8 +7,6 @@ public class LevelSelectionScriptScroll : MonoBehaviour
 	void Start () 
 	{
 		Time.timeScale=1.0f;
-		// val is read but never used here, because this screen shows no locks.
-		int val = PlayerPrefs.GetInt("totalLevels",1);
     } 
 	
 	public void LevelButtonClicked(int level)
