@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of DESIGN.md, then the rules the jobs rest on. Each plays the example's scenes with its
+/// One test for each thing the game does, then the rules those rest on. Each plays the example's scenes with its
 /// typed lines; the engine's state is static, so they run one at a time, from cleared PlayerPrefs.
 /// </summary>
 public class GameTests
